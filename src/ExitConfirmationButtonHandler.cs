@@ -1,0 +1,45 @@
+using UnityEngine;
+
+[AddComponentMenu("TordeRel/Bridge/GUI/ExitConfirmationButtonHandler")]
+public class ExitConfirmationButtonHandler : ButtonHandler<SpriteButton>
+{
+	public ExitConfirmationButtonHandler()
+	{
+	}
+
+	public override void OnButtonPressed(SpriteButton button)
+	{
+		string pressedName = button.name;
+		string buttonName = pressedName;
+		// A null name falls through to the same unhandled-press error below; any other name logs
+		// inside this branch and returns.
+		if (pressedName != null)
+		{
+			if (buttonName == "YesButton")
+			{
+				Debug.Log("Quit");
+				// Application.Quit does nothing in the editor, so the log line is the only visible
+				// sign there.
+				Application.Quit();
+			}
+			else if (buttonName == "NoButton")
+			{
+				// Declining returns to the start menu instead of simply closing the dialog.
+				ScreenController.Instance.LoadScene("StartMenu");
+			}
+			else {
+                Debug.LogError(string.Concat(name, ":ButtonHandler: Unhandled button press '", button.name, "'"));
+            }
+			return;
+		}
+		Debug.LogError(string.Concat(name, ":ButtonHandler: Unhandled button press '", button.name, "'"));
+	}
+
+	public override void OnButtonEntered(SpriteButton button)
+	{
+	}
+
+	public override void OnButtonExited(SpriteButton button)
+	{
+	}
+}
