@@ -1,0 +1,9 @@
+/// <summary>
+/// The material of a bridge link.
+/// </summary>
+public enum BridgeLinkType {
+	eWood,
+	eSteel,
+	eCable,
+	eConcrete,
+}
