@@ -64,8 +64,7 @@ namespace TordeRel {
 		}
 
 		void FixedUpdate() {
-			float strain	= Math.Abs(GetLengthVector().magnitude - _restLength) / _restLength;
-			if (_brCtrl.isSimulationRunning && strain > _TypeProperties[(int)LinkType, 2]) {
+			if (_brCtrl.isSimulationRunning && Math.Abs(GetLengthVector().magnitude - _restLength) / _restLength > _TypeProperties[(int)LinkType, 2]) {
 				_isBroken = true;
 			}
 		}
