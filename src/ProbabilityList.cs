@@ -60,6 +60,10 @@ public class ProbabilityList<T> {
 	}
 
 	public T GetRandomElement() {
+		if (_list == null) {
+			return default(T);
+		}
+
 		// Running totals are rebuilt only when an Add or Clear has happened since the last draw.
 		_Validate();
 

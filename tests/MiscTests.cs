@@ -56,6 +56,7 @@ public class MiscTests : Scene {
 			Assert.Equal("always", list.GetRandomElement());
 		}
 		list.Clear();
+		Assert.Null(list.GetRandomElement());
 		list.Add("only", 3);
 		Assert.Equal("only", list.GetRandomElement());
 	}
