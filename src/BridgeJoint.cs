@@ -305,15 +305,12 @@ public class BridgeJoint : BridgeConstructionElement {
 
 			Vector2 jointVelRel		= jVel - otherJVel;
 
-			var linkDir				= link.GetLengthVector().normalized;
-			float temp1				= Vector2.Dot(linkDir, jointVelRel);
-			
 			var damping				= jointVelRel * _brCtrl.SpringForceDamping;
 
 			// Damping is subtracted only when it points against the link force (negative dot
 			// product). When the two agree, the link force is applied alone.
-			var temp2				= Vector2.Dot(damping, force);
-			if (temp2 < 0) {
+			var dampingDotForce		= Vector2.Dot(damping, force);
+			if (dampingDotForce < 0) {
 				r		-= damping;
 			}
 
