@@ -10,19 +10,18 @@ public class ExitConfirmationButtonHandler : ButtonHandler<SpriteButton>
 	public override void OnButtonPressed(SpriteButton button)
 	{
 		string pressedName = button.name;
-		string buttonName = pressedName;
 		// A null name falls through to the same unhandled-press error below; any other name logs
 		// inside this branch and returns.
 		if (pressedName != null)
 		{
-			if (buttonName == "YesButton")
+			if (pressedName == "YesButton")
 			{
 				Debug.Log("Quit");
 				// Application.Quit does nothing in the editor, so the log line is the only visible
 				// sign there.
 				Application.Quit();
 			}
-			else if (buttonName == "NoButton")
+			else if (pressedName == "NoButton")
 			{
 				// Declining returns to the start menu instead of simply closing the dialog.
 				ScreenController.Instance.LoadScene("StartMenu");
