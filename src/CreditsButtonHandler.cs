@@ -3,10 +3,6 @@ using UnityEngine;
 [AddComponentMenu("TordeRel/Bridge/GUI/CreditsButtonHandler")]
 public class CreditsButtonHandler : ButtonHandler<SpriteButton>
 {
-	public CreditsButtonHandler()
-	{
-	}
-
 	public override void OnButtonPressed(SpriteButton button)
 	{
 		switch (button.name)

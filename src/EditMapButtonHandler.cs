@@ -5,10 +5,6 @@ public class EditMapButtonHandler : ButtonHandler<SpriteButton>
 {
 	private Ingame ingame;
 
-	public EditMapButtonHandler()
-	{
-	}
-
 	private void Start()
 	{
 		// Expects an Ingame component on the root of this hierarchy; without one, every handled

@@ -3,10 +3,6 @@ using UnityEngine;
 [AddComponentMenu("TordeRel/Bridge/GUI/ExitConfirmationButtonHandler")]
 public class ExitConfirmationButtonHandler : ButtonHandler<SpriteButton>
 {
-	public ExitConfirmationButtonHandler()
-	{
-	}
-
 	public override void OnButtonPressed(SpriteButton button)
 	{
 		string pressedName = button.name;

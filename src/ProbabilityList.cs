@@ -5,9 +5,6 @@ public class ProbabilityList<T> {
 	private List<DataWithProbability> _list;
 	private bool _isNormalized;
 
-	public ProbabilityList() {
-	}
-
 	private void _Invalidate() {
 		_isNormalized = false;
 	}
