@@ -16,11 +16,11 @@ public class UnitySingleton<T> where T:class, IIsDestroyed
 	private static System.WeakReference _instance = new System.WeakReference(null);
 
 	public static T GetSingleton(bool throwErrorIfNotFound = true, GameObject autoCreateObject = null) {
-		if (_instance.Target == null || ((_instance.Target as IIsDestroyed)).IsDestroyed) {
+		if (_instance.Target == null || (_instance.Target as IIsDestroyed).IsDestroyed) {
 			T component = Object.FindObjectOfType(typeof(T)) as T;
 			if (component == null) {
 				if (autoCreateObject != null) {
-					GameObject go = (GameObject)(Object.Instantiate(autoCreateObject));
+					GameObject go = (GameObject)Object.Instantiate(autoCreateObject);
 					go.name = autoCreateObject.name;
 					
 					component = Object.FindObjectOfType(typeof(T)) as T;

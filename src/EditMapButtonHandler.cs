@@ -9,7 +9,7 @@ public class EditMapButtonHandler : ButtonHandler<SpriteButton>
 	{
 		// Expects an Ingame component on the root of this hierarchy; without one, every handled
 		// press below throws.
-		ingame = base.transform.root.GetComponent<Ingame>();
+		ingame = transform.root.GetComponent<Ingame>();
 	}
 
 	public override void OnButtonPressed(SpriteButton button)
